@@ -52,21 +52,20 @@ namespace BtnBarUpd
         {
           if (MessageBox.Show("Please Close Travelport Smartpoint before update!", "", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
           {
-            fnUpdate = true;
             SmartpointHelper.KillSmartpoint();
-
-            if (DownloadFile(srcFile, tagFile) == true)
-            {
-              fnUpdate = false;
-              btnClose.Enabled = true;
-              return;
-            }
           }
           else
           {
             Close();
             return;
           }
+        }
+        fnUpdate = true;
+        if (DownloadFile(srcFile, tagFile) == false)
+        {
+          fnUpdate = false;
+          btnClose.Enabled = true;
+          return;
         }
       }
       //Check ButtonBar.xml
