@@ -40,9 +40,8 @@ namespace Gallefen
             {
                 bs.Position = n;
             }
-            // Returns false both when the found row is at position 0 and when nothing was found
-            // (-1 gives true).
-            return n != 0;
+            // True when a row was found, at any position.
+            return n >= 0;
         }
 
         /// <summary>

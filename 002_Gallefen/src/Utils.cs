@@ -162,12 +162,12 @@ namespace Gallefen
         /// </summary>
         public static string HtmlDecode(string text)
         {
-            // "&amp;" is decoded first, so "&amp;lt;" turns into "<" after the next replacement.
-            string rt = text.Replace("&amp;", "&");
-            rt = rt.Replace("&lt;", "<");
+            // "&amp;" is decoded last, so "&amp;lt;" stays "&lt;".
+            string rt = text.Replace("&lt;", "<");
             rt = rt.Replace("&gt;", ">");
             rt = rt.Replace("&nbsp;", " ");
             rt = rt.Replace("&quot;", "\"");
+            rt = rt.Replace("&amp;", "&");
             return rt;
         }
 

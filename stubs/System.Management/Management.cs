@@ -1,0 +1,48 @@
+// Stand-in for System.Management (WMI), a Windows host service that Mono does not implement.
+// It has only what Gallefen.Utils.GetPrinters calls and answers the query for Win32_Printer from
+// this machine's printers (CUPS, through PrinterSettings.InstalledPrinters).
+using System.Collections.Generic;
+using System.Drawing.Printing;
+
+namespace System.Management
+{
+    public class ManagementObjectSearcher
+    {
+        readonly string queryString;
+
+        public ManagementObjectSearcher(string queryString)
+        {
+            this.queryString = queryString;
+        }
+
+        public ManagementObjectCollection Get()
+        {
+            if (!queryString.EndsWith(" FROM Win32_Printer", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new NotSupportedException(queryString);
+            }
+            var printers = new ManagementObjectCollection();
+            foreach (string name in PrinterSettings.InstalledPrinters)
+            {
+                var printer = new ManagementObject();
+                printer.Properties["Name"] = new PropertyData { Value = name };
+                printers.Add(printer);
+            }
+            return printers;
+        }
+    }
+
+    public class ManagementObjectCollection : List<ManagementObject>
+    {
+    }
+
+    public class ManagementObject
+    {
+        public Dictionary<string, PropertyData> Properties { get; } = new Dictionary<string, PropertyData>();
+    }
+
+    public class PropertyData
+    {
+        public object Value { get; set; }
+    }
+}
