@@ -54,10 +54,11 @@ namespace Tests
             tabs.TabPages.Add(page);
             ComboBox combo = new ComboBox { Name = "cbCity" };
             combo.Items.AddRange(new object[] { "Taipei", "Tainan" });
+            ComboBox bound = new ComboBox { Name = "cbKind", BindingContext = new BindingContext(), DataSource = new[] { "F", "V" } };
             DataGridView grid = new DataGridView { Name = "dgItems" };
             grid.Columns.Add("Code", "Code");
             grid.Columns.Add("Qty", "Qty");
-            form.Controls.AddRange(new Control[] { menu, tools, tabs, combo, grid });
+            form.Controls.AddRange(new Control[] { menu, tools, tabs, combo, bound, grid });
             return form;
         }
 
@@ -75,6 +76,8 @@ namespace Tests
             }
             ini.WriteString("FmOrder", "cbCity", "Taichung#13#10Hsinchu");
             ini.WriteString("FmOrder", "dgItems", "No#13#10Count#13#10Extra");
+            // A list bound to a data source keeps its items, even where an older file holds some.
+            ini.WriteString("FmOrder", "cbKind", "System.String#13#10System.String");
             Form copy = MakeForm();
             FormUtil.ReadFromIni(copy, ini);
 
@@ -82,6 +85,7 @@ namespace Tests
             Assert.Equal(new[] { "*Caption", "*mnExit", "*tbSave", "*tpDetail", "*rbCash", "*btnOk", "*chkVip", "Name" },
                 new[] { copy.Text, ((ToolStripMenuItem)((MenuStrip)copy.Controls[0]).Items[0]).DropDownItems[0].Text, ((ToolStrip)copy.Controls[1]).Items[0].Text, find("tpDetail").Text, find("rbCash").Text, find("btnOk").Text, find("chkVip").Text, find("lbName").Text });
             Assert.Equal(new object[] { "Taichung", "Hsinchu" }, ((ComboBox)find("cbCity")).Items.Cast<object>());
+            Assert.Equal(new object[] { "F", "V" }, ((ComboBox)find("cbKind")).Items.Cast<object>());
             Assert.Equal(new[] { "No", "Count" }, ((DataGridView)find("dgItems")).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
         }
 
@@ -112,11 +116,14 @@ namespace Tests
         public class Inner
         {
             public int X { get; set; } = 3;
+            public Sample Owner { get; set; }
         }
 
         public class Sample
         {
-            public string Name { get; set; } = "pen";
+            public Sample() { Box.Owner = this; }
+
+            public string Name { get; set; } = "pen & <ink>";
             public double Price { get; set; } = 2.5;
             public bool Sold { get; set; } = true;
             public string Note { get; set; }
@@ -127,10 +134,10 @@ namespace Tests
         public void UtilsListsMembersAndPrinters()
         {
             string[] members = Utils.GetObjectValueOfMembers(new Sample());
-            Assert.Equal(new[] { "Name=pen", "Price=2.5", "Sold=true", "Box=Tests.GallefenHelperTests+Inner" }, members);
+            Assert.Equal(new[] { "Name=pen & <ink>", "Price=2.5", "Sold=true", "Box=Tests.GallefenHelperTests+Inner" }, members);
             Assert.Equal("true", Utils.GetListValue(members.ToList(), "Sold"));
             Assert.Equal("", Utils.GetListValue(members.ToList(), "Sol"));
-            Assert.Equal(new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<Sample>", "  <Name>pen</Name>", "  <Price>2.5</Price>", "  <Sold>true</Sold>", "  <Box>", "    <X>3</X>", "  </Box>", "</Sample>" },
+            Assert.Equal(new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<Sample>", "  <Name>pen &amp; &lt;ink&gt;</Name>", "  <Price>2.5</Price>", "  <Sold>true</Sold>", "  <Box>", "    <X>3</X>", "    <Owner>Tests.GallefenHelperTests+Sample</Owner>", "  </Box>", "</Sample>" },
                 Utils.GetObjectValueOfMembers(new Sample(), true));
 
             Assert.Contains("Office_Laser", Utils.GetPrinters());

@@ -76,8 +76,8 @@ namespace Gallefen
                         sList += "#13#10" + ctrl.Items[k];
                     }
                     // Substring(6) removes the leading separator, which is exactly six characters
-                    // long.
-                    if (sList != "") ini.WriteString(section, ctrl.Name, sList.Substring(6));
+                    // long. A list bound to a data source fills itself, so it is not saved.
+                    if (sList != "" && ctrl.DataSource == null) ini.WriteString(section, ctrl.Name, sList.Substring(6));
                 }
                 else if (sender is DataGridView)
                 {
@@ -171,10 +171,10 @@ namespace Gallefen
                 {
                     ComboBox ctrl = sender as ComboBox;
                     sList = ini.ReadString(section, ctrl.Name, "");
-                    if (sList != "")
+                    if (sList != "" && ctrl.DataSource == null)
                     {
-                        // Items are replaced only when the file holds a list; an empty value keeps
-                        // the design-time items.
+                        // Items are replaced only when the file holds a list and no data source
+                        // fills them; an empty value keeps the design-time items.
                         ctrl.Items.Clear();
                         string[] items = StrUtil.Split(sList, "#13#10");
                         for (k = 0; k < items.Length; k++) ctrl.Items.Add(items[k]);

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Reflection;
 using System.IO;
 using System.Diagnostics;
+using System.Security;
 
 namespace Gallefen
 {
@@ -49,8 +50,9 @@ namespace Gallefen
         /// <param name="src">物件</param>
         /// <param name="subMember">是否加入子屬性</param>
         /// <param name="level">層級</param>
+        /// <param name="parents">the objects that the outer calls list, so a cycle ends</param>
         /// <returns>List(Name=Value)</returns>
-        public static string[] GetObjectValueOfMembers(object src, bool subMember = false, int level = 1)
+        public static string[] GetObjectValueOfMembers(object src, bool subMember = false, int level = 1, List<object> parents = null)
         {
             List<string> inList = new List<string>();
             try
@@ -62,6 +64,7 @@ namespace Gallefen
                 string value = "";
                 // Indentation is two spaces per level, so level 2 indents by four spaces.
                 string space = StrUtil.StringOfChar(' ', currLevel * 2);
+                List<object> path = new List<object>(parents ?? new List<object>()) { src };
 
                 // The XML declaration and root element are written only by the outermost call.
                 if (level == 1 && subMember)
@@ -102,13 +105,13 @@ namespace Gallefen
                         }
                         else
                         {
-                            // Other types print their type name in flat mode; in XML mode they
-                            // recurse one level deeper.
+                            // Other types print their type name in flat mode, and in XML mode when
+                            // the object is already on the path; else they recurse one level deeper.
                             value = obj.GetType().ToString();
-                            if (subMember)
+                            if (subMember && !path.Any(p => ReferenceEquals(p, obj)))
                             {
                                 inList.Add(space + "<" + info.Name + ">");
-                                string[] subList = GetObjectValueOfMembers(obj, true, currLevel + 1);
+                                string[] subList = GetObjectValueOfMembers(obj, true, currLevel + 1, path);
                                 inList.AddRange(subList);
                                 inList.Add(space + "</" + info.Name + ">");
                                 continue;
@@ -117,7 +120,7 @@ namespace Gallefen
 
                         if (subMember)
                         {
-                            inList.Add(space + "<" + info.Name + ">" + value + "</" + info.Name + ">");
+                            inList.Add(space + "<" + info.Name + ">" + SecurityElement.Escape(value) + "</" + info.Name + ">");
                         }
                         else
                         {
