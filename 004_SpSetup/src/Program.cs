@@ -20,9 +20,13 @@ namespace SpSetup
 
                     if (File.Exists(path2))
                     {
-                        File.Delete(path2);
-                        // The file can still exist after Delete returns, so check again and tell
-                        // the user only then.
+                        // A file held open by Smartpoint can't be deleted: it still exists then, so
+                        // check again and tell the user.
+                        try
+                        {
+                            File.Delete(path2);
+                        }
+                        catch (IOException) { }
                         if (File.Exists(path2))
                         {
                             System.Windows.Forms.MessageBox.Show("Can not delete file \r\n" + path2);
