@@ -178,10 +178,10 @@ namespace BtnBarUpd
       bool updFile = false;
       DateTime webLastModified, fileLastModified;
       HttpWebRequest webRequest;
-      HttpWebResponse webResponse;
+      HttpWebResponse webResponse = null;
 
       Stream dStream;
-      FileStream fStream;
+      FileStream fStream = null;
       int count;
       long readCount, percent;
       
@@ -220,11 +220,15 @@ namespace BtnBarUpd
         else {
           mmLog.Text = mmLog.Text + webResponse.StatusCode.ToString() + "-" + webResponse.StatusDescription + "\r\n";
         }
-        webResponse.Close();
       }
       catch (Exception e)
       {
         mmLog.Text = mmLog.Text + e.Message + "\r\n" + srcFile + "\r\n";
+      }
+      finally
+      {
+        if (fStream != null) fStream.Close();
+        if (webResponse != null) webResponse.Close();
       }
       return lfDownSuccessful;
     }

@@ -247,9 +247,9 @@ namespace Gallefen
                 for (int i = 0; i < dt.PrimaryKey.Length; i++)
                 {
                     sql = sql + dt.PrimaryKey[i].ColumnName + "=?";
-                    // Uses the current key values, unlike ApplyUpdates which uses the original
-                    // ones.
-                    paramValues.Add(dr[dt.PrimaryKey[i].ColumnName]);
+                    // Uses the original key values, as ApplyUpdates does, so an edited key still
+                    // finds the stored row; a row never saved has only current ones.
+                    paramValues.Add(dr[dt.PrimaryKey[i].ColumnName, dr.HasVersion(DataRowVersion.Original) ? DataRowVersion.Original : DataRowVersion.Current]);
                     if (i < dt.PrimaryKey.Length - 1) sql += " and ";
                 }
 

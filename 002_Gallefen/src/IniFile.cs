@@ -159,14 +159,14 @@ namespace Gallefen
                 for (k = n; k < iniList.Count; k++)
                 {
                     s = iniList[k];       //找到section內有此key
-                    // An existing key is replaced where it is; otherwise the new key goes before
-                    // the first blank line or the next header.
+                    // An existing key is replaced where it is, even past a blank line; otherwise
+                    // the new key goes before the first blank line or the next header.
                     if (s.IndexOf(key + "=") == 0)
                     {
                         iniList[k] = key + "=" + value;
                         return;
                     }
-                    else if (s.Equals("") || s.StartsWith("[") && s.EndsWith("]"))
+                    else if (s.Equals("") && ReadString(sectionName, key, null) == null || s.StartsWith("[") && s.EndsWith("]"))
                     {
                         //找到section內插入此 key=value
                         iniList.Insert(k, key + "=" + value);
@@ -216,18 +216,22 @@ namespace Gallefen
         /// </summary>
         public void UpdateFile()
         {  //切勿呼叫覆寫，否則檔案會被清空。
+            TextWriter tw = null;
             try
             {
-                TextWriter tw = new StreamWriter(iniFileName);
+                tw = new StreamWriter(iniFileName);
                 for (int i = 0; i < iniList.Count; i++)
                 {
                     tw.WriteLine(iniList[i]);
                 }
-                tw.Close();
             }
             catch (Exception e)
             {
                 throw e;
+            }
+            finally
+            {
+                if (tw != null) tw.Close();
             }
         }
     }

@@ -20,12 +20,13 @@ namespace Gallefen
             {
                 // Any WMI failure, or a printer without a Name, ends the loop and returns the
                 // names collected so far.
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer");
-
-                ManagementObjectCollection coll = searcher.Get();
-                foreach (ManagementObject printer in coll)
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer"))
+                using (ManagementObjectCollection coll = searcher.Get())
                 {
-                    inList.Add(printer.Properties["Name"].Value.ToString());
+                    foreach (ManagementObject printer in coll)
+                    {
+                        inList.Add(printer.Properties["Name"].Value.ToString());
+                    }
                 }
             }
             catch { }

@@ -6,7 +6,7 @@ using System.Drawing.Printing;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         readonly string queryString;
 
@@ -30,10 +30,18 @@ namespace System.Management
             }
             return printers;
         }
+
+        // Nothing is held between calls, so there is nothing to release.
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
     {
+        public void Dispose()
+        {
+        }
     }
 
     public class ManagementObject
