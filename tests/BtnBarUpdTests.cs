@@ -92,7 +92,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(web, "Images", "old.png"), "served image");
             Write(Path.Combine(AppPath, "ButtonBar.dll"), "old dll", new DateTime(2000, 1, 1));
             Write(Path.Combine(AppPath, "Images", "old.png"), "local image", DateTime.Now.AddDays(1));
-            SmartpointHelper.StarSmartpoint();
+            SmartpointHelper.StartSmartpoint();
 
             Run(Serve());
 
@@ -119,11 +119,11 @@ namespace Tests
         [Fact]
         public void SmartpointIsStartedFoundAndKilled()
         {
-            SmartpointHelper.StarSmartpoint();
+            SmartpointHelper.StartSmartpoint();
             Assert.True(SmartpointHelper.IsSmartpointRunning());
             SmartpointHelper.KillSmartpoint();
             Assert.False(SmartpointHelper.IsSmartpointRunning());
-            SmartpointHelper.StarSmartpoint();
+            SmartpointHelper.StartSmartpoint();
             Assert.True(SmartpointHelper.IsSmartpointRunning());
         }
     }

@@ -97,7 +97,7 @@ namespace BtnBarUpd
         MessageBox.Show("update finish!");
         if (!SmartpointHelper.IsSmartpointRunning())
         {
-          SmartpointHelper.StarSmartpoint();
+          SmartpointHelper.StartSmartpoint();
         }
       }
       else

@@ -32,7 +32,7 @@ namespace Tellebex.Utility
     /// Starts Smartpoint from the folder that its installer records (in the 32-bit view of the
     /// registry, Wow6432Node on 64-bit Windows).
     /// </summary>
-    public static void StarSmartpoint()
+    public static void StartSmartpoint()
     {
       using (RegistryKey key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Travelport\Smartpoint"))
       {

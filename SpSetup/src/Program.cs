@@ -14,22 +14,22 @@ namespace SpSetup
                 // other argument, or none, exits silently.
                 if (args[0].Equals("-DELETEPLUGINCACHE"))
                 {
-                    String s = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                    String appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-                    String path2 = s + "\\Travelport\\Smartpoint\\CachedPlugins.xml";
+                    String cacheFile = appData + "\\Travelport\\Smartpoint\\CachedPlugins.xml";
 
-                    if (File.Exists(path2))
+                    if (File.Exists(cacheFile))
                     {
                         // A file held open by Smartpoint can't be deleted: it still exists then, so
                         // check again and tell the user.
                         try
                         {
-                            File.Delete(path2);
+                            File.Delete(cacheFile);
                         }
                         catch (IOException) { }
-                        if (File.Exists(path2))
+                        if (File.Exists(cacheFile))
                         {
-                            System.Windows.Forms.MessageBox.Show("Can not delete file \r\n" + path2);
+                            System.Windows.Forms.MessageBox.Show("Can not delete file \r\n" + cacheFile);
                         }
                     }
                 }
