@@ -114,7 +114,7 @@ namespace Gallefen
             }
             catch (Exception e)
             {
-                MessageBox.Show("Error(WriteAllControl) ->" + e.Message.ToString());
+                MessageBox.Show("Error(WriteAllControl) ->" + e.Message);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Gallefen
             }
             catch (Exception e)
             {
-                MessageBox.Show("Error(WriteAllControl) ->" + e.Message.ToString());
+                MessageBox.Show("Error(WriteAllControl) ->" + e.Message);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Gallefen
                     {
                         if (!(c is RadioButton)) continue;
                         RadioButton rd = c as RadioButton;//回寫DataBase
-                        (c as RadioButton).CheckedChanged += new EventHandler(RadioButtonCheckedChange);
+                        rd.CheckedChanged += new EventHandler(RadioButtonCheckedChange);
                     }
                 }
                 else if (ctrl.Controls.Count != 0)

@@ -59,7 +59,7 @@ namespace Gallefen
             int n = value.Length;
             for (int i = 0; i < value.Length; i++)
             {
-                code = (int)value[i];
+                code = value[i];
                 if (code > 127) n++;
             }
             return n;

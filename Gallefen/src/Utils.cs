@@ -61,10 +61,9 @@ namespace Gallefen
                 Type type = src.GetType();
                 MemberInfo[] members = type.GetMembers();
 
-                int currLevel = level;
                 string value = "";
                 // Indentation is two spaces per level, so level 2 indents by four spaces.
-                string space = StrUtil.StringOfChar(' ', currLevel * 2);
+                string space = StrUtil.StringOfChar(' ', level * 2);
                 List<object> path = new List<object>(parents ?? new List<object>()) { src };
 
                 // The XML declaration and root element are written only by the outermost call.
@@ -97,8 +96,7 @@ namespace Gallefen
                         }
                         else if (obj is DateTime)
                         {
-                            DateTime dt = (DateTime)obj;
-                            value = dt.ToString();
+                            value = obj.ToString();
                         }
                         else if (obj is Boolean)
                         {
@@ -112,7 +110,7 @@ namespace Gallefen
                             if (subMember && !path.Any(p => ReferenceEquals(p, obj)))
                             {
                                 inList.Add(space + "<" + info.Name + ">");
-                                string[] subList = GetObjectValueOfMembers(obj, true, currLevel + 1, path);
+                                string[] subList = GetObjectValueOfMembers(obj, true, level + 1, path);
                                 inList.AddRange(subList);
                                 inList.Add(space + "</" + info.Name + ">");
                                 continue;

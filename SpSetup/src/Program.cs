@@ -29,7 +29,7 @@ namespace SpSetup
                         catch (IOException) { }
                         if (File.Exists(cacheFile))
                         {
-                            System.Windows.Forms.MessageBox.Show("Can not delete file \r\n" + cacheFile);
+                            MessageBox.Show("Can not delete file \r\n" + cacheFile);
                         }
                     }
                 }
